@@ -99,15 +99,15 @@ public class loading : MonoBehaviour
 			{
 				SceneManager.LoadScene("Start Menu");
 			}
+
+			if(currentAmount >= 100) 
+			{
+				NewPlayer = false;
+				ChangedPlayer = false;
+			}
 		}		
 
 		LoadingBar.GetComponent<Image>().fillAmount = currentAmount / 100;
-
-		if(currentAmount >= 100) 
-		{
-			NewPlayer = false;
-			ChangedPlayer = false;
-		}
     }
 
     public void ResetApp() 

@@ -1,0 +1,7 @@
+/*
+ * An entry of AvatarCustomization's feature list.
+ */
+[System.Serializable]
+public class ItemFeature
+{
+}
