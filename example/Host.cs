@@ -44,7 +44,7 @@ public static class Host
             case "show":
                 return Show();
             case "tap":
-                var button = Find(rest)?.GetComponent<Button>();
+                var button = Find<Button>(rest);
                 if (button == null)
                     return "no active button " + rest;
                 if (button.interactable)
@@ -56,7 +56,7 @@ public static class Host
                 break;
             case "type":
                 string[] field = rest.Split(' ', 2);
-                var input = Find(field[0])?.GetComponent<InputField>();
+                var input = Find<InputField>(field[0]);
                 if (input == null)
                     return "no active input field " + field[0];
                 input.text = field.Length > 1 ? field[1] : "";
@@ -107,10 +107,11 @@ public static class Host
 
     // PATH is names from an ancestor down; a part may also be the text that the object or a child
     // of it shows, or the sprite that its Image shows.
-    static GameObject Find(string path)
+    static T Find<T>(string path)
     {
         string[] parts = path.Split('/');
-        return EngineLoop.Objects.FirstOrDefault(o => Visible(o) && Matches(o, parts, parts.Length - 1));
+        var found = EngineLoop.Objects.FirstOrDefault(o => o.GetComponent<T>() != null && Visible(o) && Matches(o, parts, parts.Length - 1));
+        return found == null ? default : found.GetComponent<T>();
     }
 
     static bool Matches(GameObject gameObject, string[] parts, int last)
@@ -136,31 +137,39 @@ public static class Host
     static string Show()
     {
         var output = new StringBuilder("Scene: " + SceneManager.GetActiveScene().name + "\n");
-        foreach (var o in EngineLoop.Objects.Where(Visible))
-        {
-            var shows = new List<string>();
-            var text = o.GetComponent<Text>();
-            if (text != null && text.text != "")
-                shows.Add("\"" + text.text + "\"" + Tint(text.color));
-            var image = o.GetComponent<Image>();
-            if (image != null && (image.sprite != null || image.fillAmount < 1 || Tint(image.color) != ""))
-                shows.Add("image " + image.sprite?.name + Tint(image.color) + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) : ""));
-            var button = o.GetComponent<Button>();
-            if (button != null)
-                shows.Add(button.interactable ? "button" : "button (not interactable)");
-            var input = o.GetComponent<InputField>();
-            if (input != null)
-                shows.Add("input \"" + input.text + "\"");
-            var camera = o.GetComponent<Camera>();
-            if (camera != null)
-                shows.Add("camera " + camera.rect);
-            var audio = o.GetComponent<AudioSource>();
-            if (audio?.clip != null)
-                shows.Add("audio " + audio.clip.name + (audio.isPlaying ? " playing" : ""));
-            if (shows.Count > 0)
-                output.Append(PathOf(o) + ": " + string.Join("; ", shows) + "\n");
-        }
+        foreach (var root in EngineLoop.Objects.Where(o => o.transform.parent == null))
+            Describe(root, output);
         return output.ToString().TrimEnd();
+    }
+
+    // Each visible object that shows something, in the order of the hierarchy.
+    static void Describe(GameObject o, StringBuilder output)
+    {
+        if (!o.activeSelf || o.transform.localScale.x == 0)
+            return;
+        var shows = new List<string>();
+        var text = o.GetComponent<Text>();
+        if (text != null && text.text != "")
+            shows.Add("\"" + text.text + "\"" + Tint(text.color));
+        var image = o.GetComponent<Image>();
+        if (image != null && (image.sprite != null || image.fillAmount < 1 || Tint(image.color) != ""))
+            shows.Add("image " + image.sprite?.name + Tint(image.color) + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) : ""));
+        var button = o.GetComponent<Button>();
+        if (button != null)
+            shows.Add(button.interactable ? "button" : "button (not interactable)");
+        var input = o.GetComponent<InputField>();
+        if (input != null)
+            shows.Add("input \"" + input.text + "\"");
+        var camera = o.GetComponent<Camera>();
+        if (camera != null)
+            shows.Add("camera " + camera.rect);
+        var audio = o.GetComponent<AudioSource>();
+        if (audio?.clip != null)
+            shows.Add("audio " + audio.clip.name + (audio.isPlaying ? " playing" : ""));
+        if (shows.Count > 0)
+            output.Append(PathOf(o) + ": " + string.Join("; ", shows) + "\n");
+        for (int i = 0; i < o.transform.childCount; i++)
+            Describe(o.transform.GetChild(i).gameObject, output);
     }
 
     static string Tint(Color color)

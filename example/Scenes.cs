@@ -14,6 +14,10 @@ public static partial class Scenes
         switch (scene)
         {
             case "Loading bar": LoadingBar(); break;
+            case "Start Menu": StartMenu(); break;
+            case "Game Menu - Speech Selection": SpeechMenuScene(); break;
+            case "Achievements": Achievements(); break;
+            case "Avatar Profile": AvatarProfile(); break;
         }
     }
 

@@ -56,6 +56,10 @@ public class PlayerSelect : MonoBehaviour
         FromStartScene = true;
         setPlayerAvatar();
         plName = myText.text;
+        dbAccess.setSpeechExercise_TotalStars("Concepts and Vocabulary", 45f);
+        dbAccess.setSpeechExercise_TotalStars("Sequencing", 27f);
+        dbAccess.setSpeechExercise_TotalStars("Storytelling", 6f);
+        dbAccess.setSpeechExercise_TotalStars("Conversations", 9f);
         loading.ChangedPlayer = true;
         SceneManager.LoadScene("Loading bar");
     }

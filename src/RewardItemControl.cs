@@ -81,7 +81,7 @@ public class RewardItemControl : MonoBehaviour
 
         for (int i = 0; i < childCount; i++)
         {
-            Locked2[i] = gridGroup.transform.GetChild(i).gameObject;
+            Locked2[i] = gridGroup.transform.GetChild(i + 1).gameObject;
             
             plId = dbAccess.SelectQueryReturnID("SELECT player_id FROM Players WHERE player_name = '" + (PlayerSelect.plName ?? "").Replace("'", "''") + "'");
             awItemIfLocked = dbAccess.getAwardItemIfLocked(plId, Locked2[i].GetComponent<RewardItemBtn>().ItemName);

@@ -36,13 +36,22 @@ public static class Game
         }) { IsBackground = true }.Start();
     }
 
-    // A new database folder, then the host with the given scene (build index 0 if none).
-    public static void Start(string scene = null, bool online = true)
+    // A new database folder with the given rows, then the host with the given scene (build
+    // index 0 if none).
+    public static void Start(string scene = null, string sql = null, bool online = true)
     {
         Online = online;
         loading.ChangedPlayer = loading.NewPlayer = loading.FromExerciseScene = false;
         Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
+        if (sql != null)
+            Sql(sql);
         Host.Boot(scene);
+    }
+
+    // The host's show, a line each.
+    public static string[] Shown()
+    {
+        return Host.Run("show").Split('\n');
     }
 
     // Runs the host's commands; gives the output of the last one.

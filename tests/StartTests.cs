@@ -28,11 +28,25 @@ public class StartTests
     public void ConnectedTheBarFillsAndGoesOnToTheStartMenu()
     {
         Game.Start();
-        string shown = Game.Run("wait 1", "show");
-        Assert.Matches("fill 0\\.1[0-9]", shown);
-        Assert.DoesNotContain("Internet Alert", shown);
-        Assert.Contains(Game.Run("show").Split('\n'), line => line.StartsWith("Canvas/Tip: \"") && line.EndsWith("\""));
-        Game.Run("wait 4.5");
+        var bar = Object.FindObjectOfType<loading>().LoadingBar.GetComponent<UnityEngine.UI.Image>();
+        Game.Run("wait 1");
+        float filled = bar.fillAmount;
+        Game.Run("wait 1");
+        Assert.Equal(filled + 0.2f, bar.fillAmount, 3);
+        Assert.DoesNotContain("Internet Alert", Game.Run("show"));
+        string tip = Object.FindObjectOfType<loading>().TipDisplay.text;
+        Assert.Contains(tip, new[]
+        {
+            "Make sure to speak in a clear and firm tone to hear your voice.",
+            "Finish an exercise set to win an avatar item!",
+            "Please make sure to have a stable internet connection to play the game.",
+            "Try to play the app in a quiet place for it to hear your voice properly.",
+            "There are four types of speech exercises to choose from!",
+            "You can enable an alarm feature for monitoring purposes!",
+            "Click your avatar to see what they can say to you!",
+            "Need some help? Click the question mark found on the speech menu for further instructions."
+        });
+        Game.Run("wait 5");
         Assert.Equal("Start Menu", SceneManager.GetActiveScene().name);
     }
 
