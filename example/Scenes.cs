@@ -18,6 +18,7 @@ public static partial class Scenes
             case "Game Menu - Speech Selection": SpeechMenuScene(); break;
             case "Achievements": Achievements(); break;
             case "Avatar Profile": AvatarProfile(); break;
+            default: Exercises(scene); break;
         }
     }
 
@@ -74,9 +75,15 @@ public static partial class Scenes
         return new AudioClip { name = name, length = length };
     }
 
-    // A [SerializeField] field, as the Inspector fills it.
+    // A field as the Inspector fills it, [SerializeField] ones too.
     static void Set(object target, string field, object value)
     {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    // A handler chosen by name, as the Inspector wires a button to it.
+    static UnityAction Handler(object target, string method)
+    {
+        return (UnityAction)System.Delegate.CreateDelegate(typeof(UnityAction), target, method);
     }
 }
