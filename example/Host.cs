@@ -52,7 +52,10 @@ public static class Host
                 EngineLoop.Frame(FrameTime);
                 break;
             case "say":
-                UnityEngine.Object.FindObjectOfType<RecordingCanvas>().VoiceRecordedResult.text = rest;
+                var recogniser = UnityEngine.Object.FindObjectOfType<RecordingCanvas>();
+                if (recogniser == null)
+                    return "nothing listens in this scene";
+                recogniser.VoiceRecordedResult.text = rest;
                 break;
             case "type":
                 string[] field = rest.Split(' ', 2);

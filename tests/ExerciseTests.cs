@@ -130,6 +130,8 @@ public class ExerciseTests
 
         Game.Run("say goodbye see you later", "tap Next", "wait 5");
         Assert.Equal("3 Unlocked Reward | 3 9 Awesome! 1", Results(4));
+        Game.Run("tap Next", "wait 1");
+        Assert.Equal("3 Unlocked Reward | 3 9 Awesome! 1", Results(4));
     }
 
     [Fact]

@@ -10,7 +10,9 @@ public class MenuTests
     public const string Players =
         "INSERT INTO Players VALUES (1, 'Ana', 'girl', 1, 'Item004', 'DefaultHair_1', 'None'), (2, 'Ben', 'boy', 3, 'Item005', 'Item016', 'Item028');" +
         "INSERT INTO Speech_Exercises(player_id, speech_name, total_stars) VALUES (1, 'Concepts and Vocabulary', 0), (1, 'Sequencing', 0), (1, 'Storytelling', 0), (1, 'Conversations', 0), (2, 'Sequencing', 0);" +
-        "INSERT INTO Award_Items VALUES (2, 'Item006', 1);";
+        "INSERT INTO Award_Items VALUES (2, 'Item006', 1);" +
+        "INSERT INTO Exercise_Sets(player_id, speech_ex_id, difficulty, set_no) VALUES (2, 5, 'Easy', 1);" +
+        "INSERT INTO Achievement_Report(player_id, speech_ex_id, set_id) VALUES (2, 5, 1);";
 
     [Fact]
     public void StartMenuWindowsOpenAndCloseStartGameGoesOnAndExitIsRefused()
@@ -72,7 +74,7 @@ public class MenuTests
         Game.Run("tap Yes");
         Assert.False(panel.activeSelf);
         Assert.Equal("Start Menu", SceneManager.GetActiveScene().name);
-        foreach (string table in new[] { "Players", "Speech_Exercises", "Award_Items" })
+        foreach (string table in new[] { "Players", "Speech_Exercises", "Exercise_Sets", "Achievement_Report", "Award_Items" })
             Assert.Empty(Game.Query("SELECT * FROM " + table + " WHERE player_id = 2"));
         string[] shown = Game.Run("tap Select Player", "wait 0.1", "show").Split('\n');
         Assert.Contains(shown, l => l.EndsWith("/Name: \"Ana\""));
