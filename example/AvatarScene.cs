@@ -1,6 +1,7 @@
 // The host's part: the avatar scene, with the avatar, its item tables and pickers.
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -56,38 +57,30 @@ public static partial class Scenes
         outfit.BackNeck = current.BackNeckObj;
         outfit.outfitsImg = current.outfits;
         outfit.itemNames = outfitNames;
-        Tap(canvas, "Outfit", outfit.openOutfitTable);
-        Tap(outfitTable, "Save", outfit.saveCurrentOutfit);
-        Tap(outfitTable, "Close", outfit.closeOutfitTable);
+        Controls(canvas, outfitTable, "Outfit", outfit.openOutfitTable, outfit.saveCurrentOutfit, outfit.closeOutfitTable);
 
         var hair = Make("Hair Picker", canvas).AddComponent<ChangeHair>();
         hair.HairTablePanel = hairTable;
         hair.hairImg = current.hairstyles;
         hair.itemNames = hairNames;
-        Tap(canvas, "Hair", hair.openTable);
-        Tap(hairTable, "Save", hair.saveCurrentHair);
-        Tap(hairTable, "Close", hair.closeTable);
+        Controls(canvas, hairTable, "Hair", hair.openTable, hair.saveCurrentHair, hair.closeTable);
 
         var accessory = Make("Accessory Picker", canvas).AddComponent<ChangeAccessory>();
         accessory.AccessoryTablePanel = accessoryTable;
         accessory.accessoriesImg = current.accessories;
         accessory.ItemNames = accessoryNames;
-        Tap(canvas, "Accessory", accessory.openAccessoryTable);
-        Tap(accessoryTable, "Save", accessory.saveCurrentAccessory);
-        Tap(accessoryTable, "Close", accessory.closeAccessoryTable);
+        Controls(canvas, accessoryTable, "Accessory", accessory.openAccessoryTable, accessory.saveCurrentAccessory, accessory.closeAccessoryTable);
 
         var skin = Make("Skin Picker", canvas).AddComponent<SkinColor>();
         (skin.head, skin.neck, skin.backneck) = (current.HeadObj, current.NeckObj, current.BackNeckObj);
         (skin.headColor0, skin.headColor1, skin.headColor2, skin.headColor3) = (HeadColors[0], HeadColors[1], HeadColors[2], HeadColors[3]);
         (skin.neckColor0, skin.neckColor1, skin.neckColor2, skin.neckColor3) = (NeckColors[0], NeckColors[1], NeckColors[2], NeckColors[3]);
         skin.skinTablePanel = skinTable;
-        skin.skinButton = Tap(canvas, "Skin", skin.openSkinTab);
+        skin.skinButton = Controls(canvas, skinTable, "Skin", skin.openSkinTab, skin.saveSkinColor, skin.closeSkinTab);
         Tap(skinTable, "Color0", skin.Color0);
         Tap(skinTable, "Color1", skin.Color1);
         Tap(skinTable, "Color2", skin.Color2);
         Tap(skinTable, "Color3", skin.Color3);
-        Tap(skinTable, "Save", skin.saveSkinColor);
-        Tap(skinTable, "Close", skin.closeSkinTab);
 
         var preview = Make("Preview", canvas);
         var appearance = preview.AddComponent<ChangingAppearance>();
@@ -104,6 +97,14 @@ public static partial class Scenes
         Tap(unlock.alertMsgBox, "OK", () => unlock.alertMsgBox.SetActive(false));
 
         Tap(canvas, "Back to Menu", Make("Customization", canvas).AddComponent<AvatarCustomization>().BacktoSpeechMenu);
+    }
+
+    // A picker's buttons: open on the canvas, save and close on its table.
+    static Button Controls(GameObject canvas, GameObject table, string name, UnityAction open, UnityAction save, UnityAction close)
+    {
+        Tap(table, "Save", save);
+        Tap(table, "Close", close);
+        return Tap(canvas, name, open);
     }
 
     static string[] Items(int first, int count)

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    static readonly string[] Levels = { "Easy", "Medium", "Intermediate" };
+    public static readonly string[] Levels = { "Easy", "Medium", "Intermediate" };
 
     static void Exercises(string scene)
     {
@@ -19,8 +19,7 @@ public static partial class Scenes
                 Navigation<speechexercise_1>(canvas, "Back", "BacktoGameMenu", "Easy", "ProceedLevelSet", "Medium", "ProceedMediumLevelSet", "Intermediate", "ProceedIntermediateLevelSet");
                 break;
             case "ET1 Easy Set Selection": case "ETI Medium Set Selection": case "ET1 Intermediate Set Selection":
-                int first = scene.Contains("Easy") ? 1 : scene.Contains("Medium") ? 6 : 11;
-                Navigation<speechexercise_1>(canvas, Enumerable.Range(first, 5).SelectMany(n => new[] { "Set " + n, "ProceedSet" + n }).Concat(new[] { "Back", "BacktoDifficulty" }).ToArray());
+                Selection<speechexercise_1>(canvas, scene, 5, "ProceedSet", "BacktoDifficulty");
                 break;
             case "Sequencing Exercise":
                 Make("Data").AddComponent<DataController2>().allExerciseSetsData2 = Enumerable.Range(1, 9).Select(n => ExerciseSet(Levels[(n - 1) / 3], 3,
@@ -28,8 +27,7 @@ public static partial class Scenes
                 Navigation<speechexercise_2>(canvas, "Back", "BacktoGameMenu", "Easy", "ProceedEasySets", "Medium", "ProceedMediumySets", "Intermediate", "ProceedIntermediateSets");
                 break;
             case "ET2 Easy Sets": case "ET2 Medium Set Selection": case "ET2 Intermediate Set Selection":
-                first = scene.Contains("Easy") ? 1 : scene.Contains("Medium") ? 4 : 7;
-                Navigation<speechexercise_2>(canvas, Enumerable.Range(first, 3).SelectMany(n => new[] { "Set " + n, "ProceedtoSet" + n }).Concat(new[] { "Back", "BacktoDiffSelection" }).ToArray());
+                Selection<speechexercise_2>(canvas, scene, 3, "ProceedtoSet", "BacktoDiffSelection");
                 break;
             case "Story Exercise":
                 Make("Data").AddComponent<DataController3>().allExerciseSetsData3 = new[]
@@ -88,6 +86,13 @@ public static partial class Scenes
         Set(exercise, "displayRemark", Label(canvas, "Remark", ""));
         for (int i = 0; i < buttonsAndHandlers.Length; i += 2)
             Tap(canvas, buttonsAndHandlers[i], Handler(exercise, buttonsAndHandlers[i + 1]));
+    }
+
+    // A level's set selection: a button "Set N" per set of the level, calling its proceed handler.
+    static void Selection<T>(GameObject canvas, string scene, int setsPerLevel, string proceed, string back) where T : MonoBehaviour, new()
+    {
+        int first = 1 + setsPerLevel * System.Array.FindIndex(Levels, scene.Contains);
+        Navigation<T>(canvas, Enumerable.Range(first, setsPerLevel).SelectMany(n => new[] { "Set " + n, proceed + n }).Concat(new[] { "Back", back }).ToArray());
     }
 
     // What every set scene holds: the RecordingCanvas, the timer and the results of the type's

@@ -20,8 +20,8 @@ public static class Host
         "ET2 Easy Sets", "ET2 Medium Set Selection", "ET2 Intermediate Set Selection",
         "Polite Greetings", "Medium Exercise Set", "Intermediate Exercise Set",
         "ET3 Hey diddle diddle", "ET3 Candyland"
-    }.Concat(Enumerable.Range(1, 15).Select(n => "ET1 " + (n <= 5 ? "Easy" : n <= 10 ? "Medium" : "Intermediate") + " - Set " + n))
-     .Concat(Enumerable.Range(1, 9).Select(n => "ET2 Set " + n + " - " + (n <= 3 ? "Easy" : n <= 6 ? "Medium" : "Intermediate")))
+    }.Concat(Enumerable.Range(1, 15).Select(n => "ET1 " + Scenes.Levels[(n - 1) / 5] + " - Set " + n))
+     .Concat(Enumerable.Range(1, 9).Select(n => "ET2 Set " + n + " - " + Scenes.Levels[(n - 1) / 3]))
      .ToArray();
 
     public static bool Running { get; private set; }
@@ -93,11 +93,16 @@ public static class Host
         }
     }
 
-    // What the player sees: active objects that are not scaled to nothing.
+    // What the player sees: active objects that are not scaled to nothing, under parents alike.
+    static bool Shown(GameObject gameObject)
+    {
+        return gameObject.activeSelf && gameObject.transform.localScale.x != 0;
+    }
+
     static bool Visible(GameObject gameObject)
     {
         for (var t = gameObject.transform; t != null; t = t.parent)
-            if (!t.gameObject.activeSelf || t.localScale.x == 0)
+            if (!Shown(t.gameObject))
                 return false;
         return true;
     }
@@ -148,7 +153,7 @@ public static class Host
     // Each visible object that shows something, in the order of the hierarchy.
     static void Describe(GameObject o, StringBuilder output)
     {
-        if (!o.activeSelf || o.transform.localScale.x == 0)
+        if (!Shown(o))
             return;
         var shows = new List<string>();
         var text = o.GetComponent<Text>();

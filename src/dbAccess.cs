@@ -61,9 +61,9 @@ public static class dbAccess
         Run(getDBPath(DB_NAME), sql, false, values);
     }
 
-    public static int SelectQueryReturnID(string sql)
+    public static int SelectQueryReturnID(string sql, params object[] values)
     {
-        return Convert.ToInt32(Scalar(sql) ?? 0);
+        return Convert.ToInt32(Scalar(sql, values) ?? 0);
     }
 
     public static string SelectQueryReturnString(string sql)
@@ -74,12 +74,12 @@ public static class dbAccess
 
     public static int getPlayerID(string playerName)
     {
-        return Convert.ToInt32(Scalar("SELECT player_id FROM Players WHERE player_name = @p0", playerName) ?? 0);
+        return SelectQueryReturnID("SELECT player_id FROM Players WHERE player_name = @p0", playerName);
     }
 
     public static int getPlayerAvatarSkin(int playerId)
     {
-        return Convert.ToInt32(Scalar("SELECT avatar_skin FROM Players WHERE player_id = @p0", playerId) ?? 0);
+        return SelectQueryReturnID("SELECT avatar_skin FROM Players WHERE player_id = @p0", playerId);
     }
 
     public static void updateAvatarSkin(int playerId, int skin)
@@ -113,7 +113,7 @@ public static class dbAccess
     //1 locked, 0 unlocked
     public static int getAwardItemIfLocked(int playerId, string itemName)
     {
-        return Convert.ToInt32(Scalar("SELECT is_locked FROM Award_Items WHERE player_id = @p0 AND item_name = @p1", playerId, itemName) ?? 0);
+        return SelectQueryReturnID("SELECT is_locked FROM Award_Items WHERE player_id = @p0 AND item_name = @p1", playerId, itemName);
     }
 
     public static void updateAwardItem_Unlock(int playerId, string itemName)
@@ -123,7 +123,7 @@ public static class dbAccess
 
     public static int getSpeechExerciseID(int playerId, string speechName)
     {
-        return Convert.ToInt32(Scalar("SELECT speech_ex_id FROM Speech_Exercises WHERE player_id = @p0 AND speech_name = @p1", playerId, speechName) ?? 0);
+        return SelectQueryReturnID("SELECT speech_ex_id FROM Speech_Exercises WHERE player_id = @p0 AND speech_name = @p1", playerId, speechName);
     }
 
     public static void updateExerciseSet_Status_Rating(int setId, int playerId, int stars, string status)
@@ -153,7 +153,7 @@ public static class dbAccess
     {
         int playerId = getPlayerID(PlayerSelect.plName);
         int speechExId = getSpeechExerciseID(playerId, speechName);
-        int stars = Convert.ToInt32(Scalar("SELECT IFNULL(SUM(player_rating), 0) FROM Exercise_Sets WHERE player_id = @p0 AND speech_ex_id = @p1", playerId, speechExId));
+        int stars = SelectQueryReturnID("SELECT SUM(player_rating) FROM Exercise_Sets WHERE player_id = @p0 AND speech_ex_id = @p1", playerId, speechExId);
         Execute("UPDATE Speech_Exercises SET total_stars = @p1 WHERE speech_ex_id = @p0", speechExId, stars);
 
         int percentage = (int)(stars * 100 / totalStars);

@@ -53,7 +53,7 @@ namespace UnityEngine
                     Call(behaviour, "Start");
                 }
             foreach (var behaviour in behaviours.ToArray())
-                if (behaviour.started && behaviour.gameObject.activeInHierarchy && !behaviour.gameObject.destroyed)
+                if (behaviour.started && behaviour.gameObject.activeInHierarchy)
                     Call(behaviour, "Update");
             foreach (var coroutine in coroutines.ToArray())
             {
