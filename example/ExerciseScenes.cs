@@ -18,7 +18,7 @@ public static partial class Scenes
                     "Say: HELLO", "hello", "Say: GOOD MORNING", "good morning", "Say: PLEASE", "please", "Say: THANK YOU", "thank you", "Say: GOODBYE", "goodbye")).ToArray();
                 Navigation<speechexercise_1>(canvas, "Back", "BacktoGameMenu", "Easy", "ProceedLevelSet", "Medium", "ProceedMediumLevelSet", "Intermediate", "ProceedIntermediateLevelSet");
                 break;
-            case "ET1 Easy Set Selection": case "ETI Medium Set Selection": case "ET1 Intermediate Set Selection":
+            case "ET1 Easy Set Selection": case "ET1 Medium Set Selection": case "ET1 Intermediate Set Selection":
                 Selection<speechexercise_1>(canvas, scene, 5, "ProceedSet", "BacktoDifficulty");
                 break;
             case "Sequencing Exercise":

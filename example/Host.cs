@@ -16,7 +16,7 @@ public static class Host
     {
         "Loading bar", "Start Menu", "New Player", "Game Menu - Speech Selection", "Speech Exercise Type 1",
         "Achievements", "Avatar Profile", "Sequencing Exercise", "Conversation Exercise", "Story Exercise",
-        "ET1 Easy Set Selection", "ETI Medium Set Selection", "ET1 Intermediate Set Selection",
+        "ET1 Easy Set Selection", "ET1 Medium Set Selection", "ET1 Intermediate Set Selection",
         "ET2 Easy Sets", "ET2 Medium Set Selection", "ET2 Intermediate Set Selection",
         "Polite Greetings", "Medium Exercise Set", "Intermediate Exercise Set",
         "ET3 Hey diddle diddle", "ET3 Candyland"

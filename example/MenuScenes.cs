@@ -37,6 +37,7 @@ public static partial class Scenes
         player.playerWindow = panel;
         player.removeAlert = alert;
         player.yesbtn = Tap(alert, "Yes");
+        Tap(alert, "No", () => alert.SetActive(false));
         player.selectbtn = Tap(template, "Select");
         player.removebtn = Tap(template, "Remove");
         player.girlImg = Art("girl icon");

@@ -44,8 +44,11 @@ public class ChangingAppearance : MonoBehaviour
 
     public void Back()
     {
-        // Back has no lower bound; a negative index matches no option, so Update leaves both
-        // sprites unchanged.
+        // Back wraps around too: index 0 goes to the last option.
         index -= 1;
+        if (index < 0)
+        {
+            index = options.Length - 1;
+        }
     }
 }

@@ -230,13 +230,13 @@ public class Conversation2Manager : MonoBehaviour {
 		Paused = true;
 	}
 	/// <summary>
-	/// During the conversation, this redraws the current line with the same colour rules as
-	/// nextConvoLine. Before the conversation, Type has already stopped, so the full instruction is
-	/// shown and Paused is cleared.
+	/// During the conversation of set 1, this redraws the current line with the same colour rules as
+	/// nextConvoLine; the choice-based dialogue stays as it is. Before the conversation, Type has
+	/// already stopped, so the full instruction is shown and Paused is cleared.
 	/// </summary>
 	public void FinishTextTypeForResume()
 	{
-		if (StartedConvo == true) 
+		if (StartedConvo == true && RecordingCanvas.SetNo == 1) 
 		{
 			if (convo_index == 1) 
 			{
@@ -260,7 +260,7 @@ public class Conversation2Manager : MonoBehaviour {
 				recordButton.gameObject.SetActive (false);
 			}
 		} 
-		else 
+		else if (StartedConvo == false) 
 		{
 			Paused = false;
 			instructDisplay.text = string.Empty;
@@ -357,19 +357,18 @@ public class Conversation2Manager : MonoBehaviour {
 			
 			string stringB = "hello";
 
-			// This comparison is ordinal and case-sensitive, so the recognised text must be
-			// exactly "hello" in lower case.
-			if( String.Equals(stringB, VoiceRecordedResult.text))
+			// Case is ignored, as in the other questions.
+			if( String.Equals(stringB, VoiceRecordedResult.text, StringComparison.OrdinalIgnoreCase))
 			{
 				convoLines[3]="GIRL: It's so nice to see someone here at the playground. I feel lonely just playing by myself you see.";
 				audio.clip=corrAnswers[0];
-				audio.PlayScheduled (0.9f);
+				audio.PlayScheduled (AudioSettings.dspTime + 0.9f);
 			}
 			else 
 			{ 
 				convoLines[3]="GIRL: Oh. Umm...I'm just playing by myself with the swing.";
 				audio.clip=wrongAnswers[0];
-				audio.PlayScheduled (0.9f);
+				audio.PlayScheduled (AudioSettings.dspTime + 0.9f);
 			}
 		} 
 
@@ -381,14 +380,14 @@ public class Conversation2Manager : MonoBehaviour {
 			{
 				convoLines[6]="GIRL: Of course! By the way, my name is Kim. What's your name?";
 				audio.clip=corrAnswers[1];
-				audio.PlayScheduled (0.12f);
+				audio.PlayScheduled (AudioSettings.dspTime + 0.12f);
 
 			}
 			else 
 			{
 				convoLines[6]="GIRL: Wow. You seem to really like swings huh? By the way, my name is Kim. What's your name?";
 				audio.clip=wrongAnswers[1];
-				audio.PlayScheduled (0.12f);
+				audio.PlayScheduled (AudioSettings.dspTime + 0.12f);
 
 			}
 		}
@@ -403,14 +402,14 @@ public class Conversation2Manager : MonoBehaviour {
 			{
 				convoLines[8]="KIM: What a cool name! Can we be friends?";
 				audio.clip=corrAnswers[2];
-				audio.PlayScheduled (0.12f);
+				audio.PlayScheduled (AudioSettings.dspTime + 0.12f);
 
 			}
 			else 
 			{
 				convoLines[8]="KIM: If you don't want to tell me, I guess that's fine...Can we still be friends at least?";
 				audio.clip=wrongAnswers[2];
-				audio.PlayScheduled (0.12f);
+				audio.PlayScheduled (AudioSettings.dspTime + 0.12f);
 
 			}
 		}
@@ -425,14 +424,14 @@ public class Conversation2Manager : MonoBehaviour {
 			{
 				convoLines[10]="KIM: You're so nice! Come on, let's play over here.";
 				audio.clip=corrAnswers[3];
-				audio.PlayScheduled (0.12f);
+				audio.PlayScheduled (AudioSettings.dspTime + 0.12f);
 
 			}
 			else 
 			{
 				convoLines[10]="KIM: You seem really shy huh? Let's play together so you can feel more comfortable!";
 				audio.clip=wrongAnswers[3];
-				audio.PlayScheduled (0.12f);
+				audio.PlayScheduled (AudioSettings.dspTime + 0.12f);
 
 			}
 		}

@@ -129,13 +129,16 @@ public class ConversationManager : MonoBehaviour {
 		Paused = true;
 	}
 	/// <summary>
-	/// Type has already left its loop, so the full narration line is written at once.
+	/// While the narration of set 1 runs, Type has already left its loop, so the full narration
+	/// line is written at once. After the narration, or in a set without it, the text stays.
 	/// </summary>
 	public void FinishTextTypeForResume()
 	{
 		Paused = false;
-		easy_intro.text = string.Empty;
-		easy_intro.text = narration [index];
+		if (No_Typing == false && RecordingCanvas.SetNo == 1) {
+			easy_intro.text = string.Empty;
+			easy_intro.text = narration [index];
+		}
 	}
 
 	public void NextNarration()

@@ -210,7 +210,7 @@ public class PlayerCurrentAvatar : MonoBehaviour
 
         for (int j = 0; j < accessoryCount; j++)
         {
-            if (AccessoryChildObjs[j].tag == "None")
+            if (PlayerSelect.plAccessory == "None" && AccessoryChildObjs[j].tag == "None")
             {
                 AccessoryChildObjs[j].SetActive(true);
                 break;

@@ -26,6 +26,9 @@ public class PlayerListControl : MonoBehaviour
 
     public void refreshPlayerList()
     {
+        for (int i = buttonTemplate.transform.parent.childCount - 1; i >= 0; i--)
+            if (buttonTemplate.transform.parent.GetChild(i).gameObject != buttonTemplate)
+                Destroy(buttonTemplate.transform.parent.GetChild(i).gameObject);
         readPlayers();
         for (int i = 0; i < playerList.Count; i++)
         {

@@ -67,6 +67,7 @@ public class PlayerSelect : MonoBehaviour
     public void RemoveExistingPlayer()
     {
         removeAlert.SetActive(true);
+        yesbtn.onClick.RemoveAllListeners();
         yesbtn.onClick.AddListener(DeleteUser);
         yesbtn.onClick.AddListener(playerWindow.GetComponent<MenuController>().HideSelectPlayerPanel);
         yesbtn.onClick.AddListener(closeAlert);

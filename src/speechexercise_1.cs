@@ -84,7 +84,7 @@ public class speechexercise_1 : MonoBehaviour
     public void ProceedMediumLevelSet()
     {
         RecordingCanvas.SetNo = 0;
-        SceneManager.LoadScene("ETI Medium Set Selection");
+        SceneManager.LoadScene("ET1 Medium Set Selection");
     }
 
     public void ProceedIntermediateLevelSet()

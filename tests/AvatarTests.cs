@@ -115,6 +115,7 @@ public class AvatarTests
         Assert.Contains("Canvas/Preview/Part: image look 3", Game.Run("tap Preview/Swap", "tap Preview/Swap", "show"));
         Assert.Contains("Canvas/Preview/Outfit Display: image look 2", Game.Run("tap Preview/Back", "show"));
         Assert.Contains("Canvas/Preview/Outfit Display: image look 1", Game.Run("tap Preview/Swap", "tap Preview/Swap", "show"));
+        Assert.Contains("Canvas/Preview/Part: image look 3", Game.Run("tap Preview/Back", "show"));
         Assert.Contains("Canvas/Unlock Alert/Message: \"Get 3 stars in an exercise set to unlock an item!\"", Game.Run("tap Locked Items", "show"));
         Game.Run("tap Back to Menu");
         Assert.Equal("Game Menu - Speech Selection", SceneManager.GetActiveScene().name);

@@ -60,6 +60,12 @@ public class ExerciseTests
         Assert.Contains("Canvas/Question: \"Say: HELLO\"", shown);
         Assert.Contains("Canvas/Record: button", shown);
         Assert.Contains("Canvas/Next: button", shown);
+
+        // Pause and resume after the narration, and in a set without it, keep the text
+        shown = Game.Run("tap Pause", "tap Resume", "show").Split('\n');
+        Assert.Contains("Canvas/Intro: \"Say 'Hello' to others when you meet them.\"", shown);
+        Assert.DoesNotContain("Canvas/Next Line: button", shown);
+        Assert.DoesNotContain("Canvas/Intro", Game.Run("tap Back", "tap Set 2", "wait 0.1", "tap Pause", "tap Resume", "show"));
     }
 
     [Fact]
@@ -143,10 +149,11 @@ public class ExerciseTests
         string[] shown = Game.Shown();
         Assert.Contains("Canvas/Choices/Choice 1: \"Hello!\"", shown);
         Assert.Contains("Canvas/Choices/Choice 2: \"What are you doing?\"", shown);
-        Game.Run("say hello", "tap Next");
+        Game.Run("say Hello", "tap Next");
         Assert.StartsWith("GIRL: It's so nice to see someone here", dialogue.instructDisplay.text);
         Assert.Equal("right reply 1", dialogue.audio.clip.name);
-        Game.Run("tap Next", "tap Next", "say give it to me", "tap Next");
+        Assert.Contains("Canvas/Record: button", Game.Run("tap Next", "tap Next", "tap Pause", "tap Resume", "show"));
+        Game.Run("say give it to me", "tap Next");
         Assert.StartsWith("GIRL: Wow. You seem to really like swings huh?", dialogue.instructDisplay.text);
         Assert.Equal("wrong reply 2", dialogue.audio.clip.name);
         Game.Run(Enumerable.Repeat("tap Next", 10).Append("wait 1").ToArray());
@@ -184,7 +191,7 @@ public class ExerciseTests
     public void EveryProceedAndBackHandlerReachesItsScene()
     {
         string[] levels = { "Easy", "Medium", "Intermediate" };
-        string[] selections = { "ET1 Easy Set Selection", "ETI Medium Set Selection", "ET1 Intermediate Set Selection", "ET2 Easy Sets", "ET2 Medium Set Selection", "ET2 Intermediate Set Selection" };
+        string[] selections = { "ET1 Easy Set Selection", "ET1 Medium Set Selection", "ET1 Intermediate Set Selection", "ET2 Easy Sets", "ET2 Medium Set Selection", "ET2 Intermediate Set Selection" };
         for (int n = 1; n <= 15; n++)
         {
             Game.Start("Game Menu - Speech Selection");

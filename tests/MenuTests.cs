@@ -41,7 +41,7 @@ public class MenuTests
         Assert.Equal(new[] { "image girl icon", "image boy icon" }, shown.Where(l => l.Contains("/Icon: ")).Select(l => l.Split(": ")[1]));
         Assert.Equal(2, shown.Count(l => l.EndsWith("/Select: button")));
 
-        Assert.Equal(4, Game.Run("tap Refresh", "show").Split('\n').Count(l => l.EndsWith("/Select: button")));
+        Assert.Equal(2, Game.Run("tap Refresh", "show").Split('\n').Count(l => l.EndsWith("/Select: button")));
         var menu = Object.FindObjectOfType<MainMenu>();
         menu.readPlayers();
         var read = (List<Player>)typeof(MainMenu).GetField("playerList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(menu);
@@ -68,7 +68,7 @@ public class MenuTests
     public void RemovingAPlayerDeletesTheirRowsAndReloadsTheStartMenu()
     {
         Game.Start("Start Menu", Players);
-        Game.Run("tap Select Player", "wait 0.1", "tap Ben/Remove");
+        Game.Run("tap Select Player", "wait 0.1", "tap Ana/Remove", "tap No", "tap Ben/Remove");
         Assert.Contains("Canvas/Select Player Panel/Remove Alert/Question: \"Remove this player?\"", Game.Shown());
         var panel = Object.FindObjectOfType<MenuController>().gameObject;
         Game.Run("tap Yes");

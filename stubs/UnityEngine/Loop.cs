@@ -14,7 +14,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static double now;
+        internal static double now;
         static int frame;
 
         public static IEnumerable<GameObject> Objects => objects;
@@ -122,7 +122,12 @@ namespace UnityEngine
 
         internal static void Unload()
         {
-            foreach (var gameObject in objects.Where(o => !o.Root.kept))
+            Remove(o => !o.Root.kept);
+        }
+
+        internal static void Remove(Func<GameObject, bool> which)
+        {
+            foreach (var gameObject in objects.Where(which))
                 gameObject.destroyed = true;
             objects.RemoveAll(o => o.destroyed);
             behaviours.RemoveAll(b => b.gameObject.destroyed);
@@ -148,6 +153,12 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime;
+    }
+
+    // The audio clock: the seconds of frames run so far.
+    public static class AudioSettings
+    {
+        public static double dspTime => EngineLoop.now;
     }
 }
 

@@ -52,6 +52,14 @@ namespace UnityEngine
             return copy;
         }
 
+        // Takes the object, with its children, out of the scene at once.
+        public static void Destroy(Object target)
+        {
+            var gameObject = (GameObject)target;
+            gameObject.transform.SetParent(null);
+            EngineLoop.Remove(o => o.Root == gameObject);
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             var gameObject = target as GameObject ?? (target as Component)?.gameObject;
