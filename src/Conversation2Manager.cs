@@ -355,10 +355,10 @@ public class Conversation2Manager : MonoBehaviour {
 		if (convo_index == 2) 
 		{
 			
-			string stringB = "hello";
+			string expectedAnswer = "hello";
 
 			// Case is ignored, as in the other questions.
-			if( String.Equals(stringB, VoiceRecordedResult.text, StringComparison.OrdinalIgnoreCase))
+			if( String.Equals(expectedAnswer, VoiceRecordedResult.text, StringComparison.OrdinalIgnoreCase))
 			{
 				convoLines[3]="GIRL: It's so nice to see someone here at the playground. I feel lonely just playing by myself you see.";
 				audio.clip=corrAnswers[0];
@@ -374,9 +374,9 @@ public class Conversation2Manager : MonoBehaviour {
 
 		else if (convo_index == 5)
 		{
-			string stringB = "yes can i use it after you";
+			string expectedAnswer = "yes can i use it after you";
 
-			if( String.Equals(stringB, VoiceRecordedResult.text, StringComparison.OrdinalIgnoreCase))
+			if( String.Equals(expectedAnswer, VoiceRecordedResult.text, StringComparison.OrdinalIgnoreCase))
 			{
 				convoLines[6]="GIRL: Of course! By the way, my name is Kim. What's your name?";
 				audio.clip=corrAnswers[1];
@@ -396,9 +396,9 @@ public class Conversation2Manager : MonoBehaviour {
 		{
 			// The expected text is built from the player's name. For example, the name "Ana" gives
 			// "my name is ana", and case is ignored when comparing.
-			string stringB = "my name is "+ PlayerSelect.plName.ToLower();
+			string expectedAnswer = "my name is "+ PlayerSelect.plName.ToLower();
 
-			if( String.Equals(stringB, VoiceRecordedResult.text, StringComparison.OrdinalIgnoreCase))
+			if( String.Equals(expectedAnswer, VoiceRecordedResult.text, StringComparison.OrdinalIgnoreCase))
 			{
 				convoLines[8]="KIM: What a cool name! Can we be friends?";
 				audio.clip=corrAnswers[2];
@@ -418,9 +418,9 @@ public class Conversation2Manager : MonoBehaviour {
 		{
 			// The expected phrase has no comma, so the recognised text must also match without
 			// punctuation.
-			string stringB = "of course I would love to be your friend";
+			string expectedAnswer = "of course I would love to be your friend";
 
-			if( String.Equals(stringB, VoiceRecordedResult.text, StringComparison.OrdinalIgnoreCase))
+			if( String.Equals(expectedAnswer, VoiceRecordedResult.text, StringComparison.OrdinalIgnoreCase))
 			{
 				convoLines[10]="KIM: You're so nice! Come on, let's play over here.";
 				audio.clip=corrAnswers[3];

@@ -27,22 +27,22 @@ public class RewardItemControl : MonoBehaviour
         rewardList = new List<RewardItem>();
         for (int i = 1; i <= iconSprites.Length; i++)
         {
-            RewardItem rewrItem = new RewardItem();
-            rewrItem.iconSprite = iconSprites[i - 1];
+            RewardItem rewardItem = new RewardItem();
+            rewardItem.iconSprite = iconSprites[i - 1];
 
-            rewardList.Add(rewrItem);
+            rewardList.Add(rewardItem);
         }
         GenerateButtons();
         
     }
     public void GenerateButtons()
     {
-        foreach (RewardItem rewrItem in rewardList)
+        foreach (RewardItem rewardItem in rewardList)
         {
              
             GameObject newButton = Instantiate(buttonTemplate);
             newButton.SetActive(true);
-            newButton.GetComponent<RewardItemBtn>().SetIcon(rewrItem.iconSprite);
+            newButton.GetComponent<RewardItemBtn>().SetIcon(rewardItem.iconSprite);
             newButton.transform.SetParent(buttonTemplate.transform.parent, false);
         }
     }

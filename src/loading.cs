@@ -45,8 +45,7 @@ public class loading : MonoBehaviour
 
 		for(int i = 0; i < msgs.Length; i++) 
 		{
-			int x = msgs.Length;
-			int rand = Random.Range(0, x);
+			int rand = Random.Range(0, msgs.Length);
 			TipDisplay.text = msgs[rand];
 			yield return new WaitForSeconds(5.0f);
 		}	
