@@ -27,10 +27,9 @@ public class ChangeAccessory : MonoBehaviour
 
     void Start()
     {
-        //First, close the Outfit Table
+        //First, close the Accessory Table
         closeAccessoryTable();
 
-        //Second, Find the Parent Object and Its Children
         //Get Player ID
         int playerID = dbAccess.SelectQueryReturnID("SELECT player_id FROM Players WHERE player_name = '" + (PlayerSelect.plName ?? "").Replace("'", "''") + "'");
 

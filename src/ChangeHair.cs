@@ -31,8 +31,6 @@ public class ChangeHair : MonoBehaviour
 
     void Start()
     {
-        //Second, Find the Parent Object and Its Children
-
         //Get Player ID
         int playerID = dbAccess.SelectQueryReturnID("SELECT player_id FROM Players WHERE player_name = '" + (PlayerSelect.plName ?? "").Replace("'", "''") + "'");
 

@@ -70,8 +70,6 @@ public class ChangeOutfit : MonoBehaviour
         //First, close the Outfit Table
         closeOutfitTable();
 
-        //Second, Find the Parent Object and Its Children
-
         //Get Player ID
         int playerID = dbAccess.SelectQueryReturnID("SELECT player_id FROM Players WHERE player_name = '" + (PlayerSelect.plName ?? "").Replace("'", "''") + "'");
 
